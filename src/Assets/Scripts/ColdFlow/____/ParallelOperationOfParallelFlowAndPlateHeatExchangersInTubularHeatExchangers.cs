@@ -1,5 +1,5 @@
 using Cysharp.Threading.Tasks;
-using VallezaFramework;
+using DltFramework;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
