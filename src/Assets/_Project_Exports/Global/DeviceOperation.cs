@@ -623,6 +623,8 @@ public class DeviceOperation : BaseWindow
         base.OnViewHide();
         MRTKButtonListener.RemoveListener(_showFrameInteractable, _showFramePressableButtonHoloLens2, OnShowFrameEnter, OnShowFrameExit, OnShowFramePressed, OnShowFrameRelease);
         MRTKButtonListener.RemoveListener(_hideFrameInteractable, _hideFramePressableButtonHoloLens2, OnHideFrameEnter, OnHideFrameExit, OnHideFramePressed, OnHideFrameRelease);
+        MRTKButtonListener.RemoveListener(_showFrame2Interactable, _showFrame2PressableButtonHoloLens2, OnShowFrame2Enter, OnShowFrame2Exit, OnShowFrame2Pressed, OnShowFrame2Release);
+        MRTKButtonListener.RemoveListener(_hideFrame2Interactable, _hideFrame2PressableButtonHoloLens2, OnHideFrame2Enter, OnHideFrame2Exit, OnHideFrame2Pressed, OnHideFrame2Release);
         MRTKButtonListener.RemoveListener(_showDeviceInteractable, _showDevicePressableButtonHoloLens2, OnShowDeviceEnter, OnShowDeviceExit, OnShowDevicePressed, OnShowDeviceRelease);
         MRTKButtonListener.RemoveListener(_deviceTransparentDeviceInteractable, _deviceTransparentDevicePressableButtonHoloLens2, OnDeviceTransparentDeviceEnter, OnDeviceTransparentDeviceExit, OnDeviceTransparentDevicePressed, OnDeviceTransparentDeviceRelease);
         MRTKButtonListener.RemoveListener(_showHotPipelineInteractable, _showHotPipelinePressableButtonHoloLens2, OnShowHotPipelineEnter, OnShowHotPipelineExit, OnShowHotPipelinePressed, OnShowHotPipelineRelease);

@@ -384,5 +384,6 @@ public class NormalRun : BaseWindow
         MRTKButtonListener.RemoveListener(_operation6Interactable, _operation6PressableButtonHoloLens2, OnOperation6Enter, OnOperation6Exit, OnOperation6Pressed, OnOperation6Release);
         MRTKButtonListener.RemoveListener(_operation7Interactable, _operation7PressableButtonHoloLens2, OnOperation7Enter, OnOperation7Exit, OnOperation7Pressed, OnOperation7Release);
         MRTKButtonListener.RemoveListener(_operation8Interactable, _operation8PressableButtonHoloLens2, OnOperation8Enter, OnOperation8Exit, OnOperation8Pressed, OnOperation8Release);
+        MRTKButtonListener.RemoveListener(_returnInteractable, _returnPressableButtonHoloLens2, OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
     }
 }
