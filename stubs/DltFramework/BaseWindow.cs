@@ -70,8 +70,6 @@ namespace DltFramework
 
         protected void ShowView(Type type) => ViewFrameComponent.ShowView(type);
 
-        protected void HideView(Type type) => ViewFrameComponent.HideView(type);
-
         protected T GetEntity<T>(string entityName) => EntityFrameComponent.GetEntity<T>(entityName);
 
         protected void DisplayEntity(bool isDisplay, params string[] entityNames) =>
@@ -98,7 +96,7 @@ namespace DltFramework
 
         private static BaseWindow Find(Type type)
         {
-            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.RootGameObjects)
+            foreach (GameObject root in UnityEngine.SceneManagement.SceneManager.Roots)
             {
                 if (root.FindComponent<BaseWindow>() is BaseWindow window && window.GetType() == type) return window;
             }

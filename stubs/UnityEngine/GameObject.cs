@@ -100,8 +100,6 @@ namespace UnityEngine.SceneManagement
             PlayerLoop.Reset();
         }
 
-        public static IEnumerable<GameObject> RootGameObjects => Roots;
-
         /// <summary>Every object of the scene, depth first, in scene order.</summary>
         internal static IEnumerable<GameObject> AllGameObjects() =>
             Roots.ToList().SelectMany(root => root.transform.SelfAndDescendants()).Select(t => t.gameObject);

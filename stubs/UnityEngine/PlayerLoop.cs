@@ -16,7 +16,7 @@ namespace UnityEngine
         private static long _order;
 
         /// <summary>Virtual time since the scene started.</summary>
-        public static TimeSpan Now { get; private set; }
+        private static TimeSpan Now { get; set; }
 
         public static void Reset()
         {
