@@ -12,10 +12,10 @@ public class OperationWindowTests : SceneTest
                                 "\"hotPipelineEntityName\":[\"hot_gd1\"],\"hotPipelineEffectName\":[\"hot_tx1\"]," +
                                 "\"coldPipelineEntityName\":[\"cold_gd1\"],\"coldPipelineEffectName\":[\"cold_tx1\"]}";
 
-    private void OpenOperation1(params string[] modeCommands)
+    private void OpenOperation1(string data, params string[] modeCommands)
     {
         Directory.CreateDirectory(StoragePath);
-        File.WriteAllText(Path.Combine(StoragePath, Window + ".json"), Data);
+        File.WriteAllText(Path.Combine(StoragePath, Window + ".json"), data);
         Run("call " + Window + " OnLoad");
         Run(modeCommands);
         Run("click MainMenu/NormalRun", "click NormalRun/Operation1");
@@ -29,7 +29,7 @@ public class OperationWindowTests : SceneTest
     [Fact]
     public void OfflinePanelShowsAndHidesAndReturnResetsTheDevice()
     {
-        OpenOperation1("click ModelSelect/Offline");
+        OpenOperation1(Data, "click ModelSelect/Offline");
         Assert.Equal(Window + ", DeviceOperation", Views());
         Assert.Equal("显示框架", Label("DeviceOperation/FramePanel/ShowFrameLabel"));
         Assert.Equal("隐藏框架", Label("DeviceOperation/FramePanel2/HideFrameLabel2"));
@@ -66,7 +66,7 @@ public class OperationWindowTests : SceneTest
     [Fact]
     public void InKindPanelHidesTheRealFrameAndKeepsATransparentDevice()
     {
-        OpenOperation1("click ModelSelect/InKind", "scan T1 0 0 0");
+        OpenOperation1(Data, "click ModelSelect/InKind", "scan T1 0 0 0");
         Assert.Equal("显示装置", Label("DeviceOperation/FramePanel/ShowFrameLabel"));
         Assert.Equal("Clone", Object("lghrq_waik").transform.parent.name);
 
@@ -89,6 +89,19 @@ public class OperationWindowTests : SceneTest
         Assert.Null(Object("lghrq_waik").transform.parent);
         Assert.True(Object("hot_gd1").activeSelf);
         Assert.True(Object("SX_crsx").activeSelf);
+    }
+
+    [Fact]
+    public void DeviceDataPlacesTheFrameAndPipelinePanels()
+    {
+        OpenOperation1("{\"framePos\":{\"x\":0.1,\"y\":0.2,\"z\":0.0},\"frameRot\":{\"x\":0.0,\"y\":90.0,\"z\":0.0}," +
+                       "\"coldPos\":{\"x\":0.0,\"y\":-0.3,\"z\":0.0},\"coldRot\":{\"x\":0.0,\"y\":-45.0,\"z\":0.0}}",
+            "click ModelSelect/Offline");
+
+        Assert.Equal(new Vector3(0.1f, 0.2f, 0), Object("DeviceOperation/FramePanel").transform.localPosition);
+        Assert.Equal(new Vector3(0, 90, 0), Object("DeviceOperation/FramePanel").transform.localEulerAngles);
+        Assert.Equal(new Vector3(0, -0.3f, 0), Object(Panel + "ColdPipeline").transform.localPosition);
+        Assert.Equal(new Vector3(0, -45, 0), Object(Panel + "ColdPipeline").transform.localEulerAngles);
     }
 
     [Fact]

@@ -586,23 +586,31 @@ public class DeviceOperation : BaseWindow
     [AddListenerEvent]
     void SetFramePos(Vector3 pos, Vector3 rot)
     {
+        _framePanel.transform.localPosition = pos;
+        _framePanel.transform.localEulerAngles = rot;
     }
 
     [AddListenerEvent]
     void SetDevicePos(Vector3 pos, Vector3 rot)
     {
+        _devicePanel.transform.localPosition = pos;
+        _devicePanel.transform.localEulerAngles = rot;
     }
 
     //冷管道
     [AddListenerEvent]
     void SetColdPipelinePos(Vector3 pos, Vector3 rot)
     {
+        _coldPipeline.transform.localPosition = pos;
+        _coldPipeline.transform.localEulerAngles = rot;
     }
 
     //热管道
     [AddListenerEvent]
     void SetHotPipelinePos(Vector3 pos, Vector3 rot)
     {
+        _hotPipeline.transform.localPosition = pos;
+        _hotPipeline.transform.localEulerAngles = rot;
     }
 
     [AddListenerEvent]
