@@ -61,6 +61,8 @@ public class OperationWindowTests : SceneTest
         Assert.Equal("lghrq_waik", Materials("lghrq_waik"));
         Assert.Equal("cold_gd1", Materials("cold_gd1"));
         Assert.False(Object("cold_tx1").activeSelf);
+        Assert.True(Object("DeviceOperation/FramePanel2/ShowFrameSelect2").activeSelf);
+        Assert.False(Object("DeviceOperation/FramePanel2/HideFrameSelect2").activeSelf);
     }
 
     [Fact]

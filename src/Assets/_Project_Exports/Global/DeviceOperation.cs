@@ -647,6 +647,8 @@ public class DeviceOperation : BaseWindow
         isDeviceTransparent = false;
         DisPlayObj(true, _showFrameSelect, _hideFrameUnSelect);
         DisPlayObj(false, _hideFrameSelect, _showFrameUnSelect);
+        DisPlayObj(true, _showFrameSelect2, _hideFrameUnSelect2);
+        DisPlayObj(false, _hideFrameSelect2, _showFrameUnSelect2);
         DisPlayObj(true, _showDeviceSelect, _deviceTransparentUnSelect);
         DisPlayObj(false, _deviceTransparentSelect, _showDeviceUnSelect);
         DisPlayObj(true, _showHotPipelineSelect, _showHotLogisticsUnSelect);
