@@ -74,6 +74,26 @@ public class TypicalAccidentTests : SceneTest
     }
 
     [Fact]
+    public void Accident2RevertedJustAfterTheTurnStaysReverted()
+    {
+        Run(Call + "Accident2FaultHandlingMethods");
+        InputSimulation.Touch("fm_87");
+        PlayerLoop.RunFor(TimeSpan.FromSeconds(1.9));
+        Assert.Equal(Vector3.one, Object("tx9_2").transform.localScale);
+
+        Run(Call + "Accident2Revert");
+        Assert.True(GameObject.Find("tx9_1_1").activeSelf);
+        Assert.Equal(new Vector3(0, 0, 0), Object("tx9_2").transform.localScale);
+
+        Run(Call + "Accident2FaultHandlingMethods");
+        InputSimulation.Touch("fm_87");
+        PlayerLoop.RunFor(TimeSpan.FromSeconds(1.2));
+        Assert.DoesNotContain("anim: tx9_2 None", Run(Call + "Accident2Revert"));
+        Assert.Equal(new Vector3(0, 0, 0), Object("tx9_2").transform.localScale);
+        Assert.True(GameObject.Find("tx9_1_1").activeSelf);
+    }
+
+    [Fact]
     public void Accident3RevertReleasesItsProcess()
     {
         Run(Call + "Accident3FaultHandlingMethods", Call + "HideAbnormalPhenomenonEffect");
@@ -147,5 +167,19 @@ public class TypicalAccidentTests : SceneTest
         Assert.Null(Object("lghrq_waik").transform.parent);
         Assert.Null(Object("fm_77 3").transform.parent);
         Assert.Equal(new Vector3(0, 0, 0), Object("lghrq_waik").transform.localEulerAngles);
+    }
+
+    [Fact]
+    public void InKindRevertWithTheFrameHiddenGivesTheValveItsMaterialsBack()
+    {
+        Run("click ModelSelect/InKind", "scan T1 0 0 0", Call + "InKindInit", Call + "HideFrame");
+        Run(Call + "Accident4FaultHandlingMethods", "click fm_65");
+        Assert.Equal(new[] { "Outline" }, Materials("fm_58"));
+
+        Run(Call + "Accident4Revert");
+        Assert.Equal(new[] { "fm_58" }, Materials("fm_58"));
+
+        Run(Call + "Accident1FaultHandlingMethods", Call + "Accident1Revert");
+        Assert.Equal(new[] { "fm_77 3" }, Materials("fm_77 3"));
     }
 }

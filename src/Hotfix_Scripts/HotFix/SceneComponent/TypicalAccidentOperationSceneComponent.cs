@@ -29,6 +29,8 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
 
     [SerializeField] private bool isShowFrame = true;
 
+    private int accident2RevertCount;
+
     [AddListenerEvent]
     private void Init(TypicalAccidentData typicalAccidentData)
     {
@@ -410,8 +412,8 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
                 "Allcold7","Allcold8","Allcold9");
 
             DeleteTask("事故1旋转到目标位置");
-            InKindRecovery();
             InKindCancelHideMesh();
+            InKindRecovery();
             currentOperationEntity.Clear();
         }
 
@@ -494,10 +496,19 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
 
             GetEntity<MeshOutline>("fm_87").enabled = false;
             GetEntity<MeshOutline>("fm_60 1").enabled = false;
+            int revertCount = accident2RevertCount;
             await UniTask.Delay(TimeSpan.FromSeconds(1));
+            if (revertCount != accident2RevertCount)
+            {
+                return;
+            }
             GetEntity<EntityItem>("tx9_2").transform.localScale = Vector3.one;
             AnimatorControllerManager.Instance.PlayAnim("tx9_2");
             await UniTask.Delay(TimeSpan.FromSeconds(0.5f));
+            if (revertCount != accident2RevertCount)
+            {
+                return;
+            }
             //隐藏火焰效果
             DisplayEntity("Accident2", false, "tx9_1_1", "tx9_1_2", "tx9_1_3");
         }
@@ -508,6 +519,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
         [AddListenerEvent]
         private void Accident2Revert()
         {
+            accident2RevertCount++;
             GetEntity<EntityItem>("fm_60 1").transform.localEulerAngles = new Vector3(0, 0, 0);
             EntityReleaseProcess("Accident2");
             Accident2ButtonRemove();
@@ -517,6 +529,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
             GetEntity<EntityItem>("tx9_2").transform.localScale = new Vector3(0f, 0f, 0f);
             AnimatorControllerManager.Instance.PlayAnim("tx9_2", AnimSpeedProgress.Start);
 
+            InKindCancelHideMesh();
             InKindRecovery();
         }
 
@@ -612,6 +625,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
             DeleteTask("事故3tx10_3消失");
             DeleteTask("事故3tx10_2和tx12_1消失");
 
+            InKindCancelHideMesh();
             InKindRecovery();
         }
 
@@ -879,6 +893,7 @@ public class TypicalAccidentOperationSceneComponent : SceneComponent
             DeleteTask("事故4fm_58旋转到指定位置");
             DeleteTask("事故4tx10_3消失");
             DeleteTask("事故4tx10_2和tx12_1和tx4_1消失");
+            InKindCancelHideMesh();
             InKindRecovery();
         }
 }
