@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Microsoft.MixedReality.Toolkit.UI;
-using Buttons = MRTKButtonListener;
 
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
 public class NormalOperationOfCasingHeatExchanger : BaseWindow
@@ -33,7 +32,7 @@ public class NormalOperationOfCasingHeatExchanger : BaseWindow
     {
         AudioFrameComponent.Instance.PlayEffectAudio("3、套管换热器正常操作");
         #region MRTK按钮事件添加
-        Buttons.AddListener(
+        MRTKButtonListener.AddListener(
         _returnInteractable, _returnPressableButtonHoloLens2,
         OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
         #endregion
@@ -92,7 +91,7 @@ public class NormalOperationOfCasingHeatExchanger : BaseWindow
     {
         base.OnViewHide();
         #region MRTK按钮事件移除
-        Buttons.RemoveListener(
+        MRTKButtonListener.RemoveListener(
         _returnInteractable, _returnPressableButtonHoloLens2,
         OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
         #endregion

@@ -4,7 +4,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Microsoft.MixedReality.Toolkit.UI;
-using Buttons = MRTKButtonListener;
 
 //1.自动绑定脚本生成器将自动添加
 [RequireComponent(typeof(BaseWindowGenerateScripts))]
@@ -25,7 +24,7 @@ public class ScanQRCodeTips : BaseWindow, IQRCode
     {
         ListenerFrameComponent.Instance.scanQRCodeSceneComponent.StartQRTracking();//开启二维码跟踪服务
         #region MRTK按钮事件添加
-        Buttons.AddListener(
+        MRTKButtonListener.AddListener(
         _returnInteractable, _returnPressableButtonHoloLens2,
         OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
         #endregion
@@ -96,7 +95,7 @@ public class ScanQRCodeTips : BaseWindow, IQRCode
     {
         base.OnViewHide();
         #region MRTK按钮事件移除
-        Buttons.RemoveListener(
+        MRTKButtonListener.RemoveListener(
         _returnInteractable, _returnPressableButtonHoloLens2,
         OnReturnEnter, OnReturnExit, OnReturnPressed, OnReturnRelease);
         #endregion
